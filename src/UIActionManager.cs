@@ -165,6 +165,8 @@ namespace UBIK.UIBase
                 UIWorkflowProcessor wfProcessor = new UIWorkflowProcessor(args.Owner, workflowConfigs);
                 wfProcessor.Source = dragDropObject;
                 wfProcessor.UBIKObject = args.Target;
+                if (args.Owner is IUIActionControl)
+                    wfProcessor.WorkflowExecuted += e => (args.Owner as IUIActionControl).OnActionExecuted(new Dictionary<UBIK.Controls.ActionResultType, object> { { e.Result, e.OutArgs } });
                 wfProcessor.ExecuteWorkflow();
             }
         }
@@ -207,9 +209,9 @@ namespace UBIK.UIBase
                 UBIKEnvironment environment = GetEnvironment(new BaseClass[] { dragDropObject, targetObject });
                 if (environment != null)
                 {
-                    UIParameter p2 = new UIParameter { Key = dragOnly ? Controls.ParameterKey.PK_SOURCE : Controls.ParameterKey.PK_DRAGDROPSOURCE, Parameter = dragDropObject };
-                    UIParameter p1 = new UIParameter { Key = Controls.ParameterKey.PK_DRAGDROPTARGET, Parameter = targetObject };
-                    UBIKClassList<UIActionConfiguration> result = UIActionConfiguration.UIActionConfigurations(environment, Controls.UIActionKey.AK_DRAGDROP, new UIParameter[] { p2, p1 });
+                    UIParameter p2 = new UIParameter { Key = dragOnly ? UBIK.Controls.ParameterKey.PK_SOURCE : UBIK.Controls.ParameterKey.PK_DRAGDROPSOURCE, Parameter = dragDropObject };
+                    UIParameter p1 = new UIParameter { Key = UBIK.Controls.ParameterKey.PK_DRAGDROPTARGET, Parameter = targetObject };
+                    UBIKClassList<UIActionConfiguration> result = UIActionConfiguration.UIActionConfigurations(environment, UBIK.Controls.UIActionKey.AK_DRAGDROP, new UIParameter[] { p2, p1 });
                     return result.ToArray();
                 }
             }
@@ -241,8 +243,8 @@ namespace UBIK.UIBase
                 UBIKEnvironment environment = GetEnvironment(new BaseClass[] { dragDropObject });
                 if (environment != null)
                 {
-                    UIParameter dragDropSource = new UIParameter { Key = Controls.ParameterKey.PK_SOURCE, Parameter = dragDropObject };
-                    UBIKClassList<UIActionConfiguration> result = UIActionConfiguration.UIActionConfigurations(environment, Controls.UIActionKey.AK_DRAGDROP, new UIParameter[] { dragDropSource });
+                    UIParameter dragDropSource = new UIParameter { Key = UBIK.Controls.ParameterKey.PK_SOURCE, Parameter = dragDropObject };
+                    UBIKClassList<UIActionConfiguration> result = UIActionConfiguration.UIActionConfigurations(environment, UBIK.Controls.UIActionKey.AK_DRAGDROP, new UIParameter[] { dragDropSource });
                     return result.ToArray();
                 }
             }

@@ -129,8 +129,6 @@ namespace UBIK.UIBase
         UnknownAndWorking = 2
     }
 
-    public delegate void UBIKClipboardEventHandler(object sender, ClipboardEventArgs e);
-
     public delegate void UBIKControlEventHandler(IUBIKControl sender, UBIKControlEventArgs e);
 
     public delegate void UBIKControlProgressChangedEventHandler(IUBIKControl sender, UBIKControlProgressChangedEventArgs e);

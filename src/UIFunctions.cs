@@ -500,7 +500,7 @@ namespace UBIK.UIBase
                         output = CleanString(value, "\"");
                         int switchIndex = output.LastIndexOf('/');
                         if (switchIndex >= 0)
-                            output = output.Remove(switchIndex);
+                            output = output.Remove(switchIndex).TrimEnd();
                     }
                 }
             }

@@ -73,6 +73,12 @@ namespace UBIK.UIBase
     public class DragActionCancelEventArgs : UbikObjectEventArgs
     {
         public Boolean Cancel { get; set; }
+
+        public DragActionCancelEventArgs(BaseClass target, IUBIKControl owner)
+        {
+            this.Target = target;
+            this.Owner = owner;
+        }
     }
 
     public class UbikObjectEventArgs : EventArgs
