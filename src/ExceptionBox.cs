@@ -10,8 +10,8 @@ namespace UBIK.UIBase
         /// </summary>
         public static DialogResult Show(Exception ex)
         {
-            frmExceptionBox exceptionBox = new frmExceptionBox();
-            return exceptionBox.ShowDialog(ex);
+            using (frmExceptionBox exceptionBox = new frmExceptionBox())
+                return exceptionBox.ShowDialog(ex);
         }
     }
 }

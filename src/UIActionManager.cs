@@ -117,7 +117,7 @@ namespace UBIK.UIBase
             }
             else
             {
-                throw new Exception(String.Format("Cannot unregister. Unknown control '{0}'!", control.ToString()));
+                throw new Exception(String.Format("Cannot unregister. Unknown control '{0}'!", control));
             }
         }
 

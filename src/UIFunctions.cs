@@ -178,6 +178,7 @@ namespace UBIK.UIBase
                 Bitmap newBitmap = new Bitmap(16, 16);
                 Graphics g = Graphics.FromImage(newBitmap);
                 g.DrawString(Convert.ToString(text), font, new SolidBrush(color), new Point(0, 0));
+                g.Dispose();
                 return newBitmap;
             }
         }
@@ -370,8 +371,7 @@ namespace UBIK.UIBase
         {
             try
             {
-                Image img = Image.FromFile(fileName);
-
+                using (Image img = Image.FromFile(fileName))
                 using (MemoryStream ms = new MemoryStream())
                 {
                     img.Save(ms, System.Drawing.Imaging.ImageFormat.Png);

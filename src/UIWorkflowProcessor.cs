@@ -104,39 +104,39 @@ namespace UBIK.UIBase
 
             if (workflowConfig != null && workflowConfig.Workflow != null)
             {
-                // Keys go in this order: Source, UBIKObject, each non-null user parameter, then
-                // NameRule. Add throws ArgumentException on a repeated key, such as a user
-                // parameter named "Source" while Source is set, and that happens before the try
-                // block.
-                System.Collections.Generic.IDictionary<string, object> wfInArgs = new System.Collections.Generic.Dictionary<string, object>();
-                {
-                    if (Source != null)
-                        wfInArgs.Add("Source", Source);
-
-                    if (UBIKObject != null)
-                        wfInArgs.Add("UBIKObject", UBIKObject);
-
-                    if (workflowConfig.UserParameters != null)
-                    {
-                        foreach (string argName in workflowConfig.UserParameters.Keys)
-                        {
-                            object obj = null;
-                            if (workflowConfig.UserParameters.TryGetValue(argName, out obj))
-                            {
-                                // Null values are left out, so the workflow sees the argument as
-                                // absent.
-                                if (obj != null)
-                                    wfInArgs.Add(argName, obj);
-                            }
-                        }
-                    }
-
-                    if (workflowConfig.NameRule != null)
-                        wfInArgs.Add("NameRule", workflowConfig.NameRule);
-                }
-
                 try
                 {
+                    // Keys go in this order: Source, UBIKObject, each non-null user parameter, then
+                    // NameRule. Add throws ArgumentException on a repeated key, such as a user
+                    // parameter named "Source" while Source is set, and that is shown and reported
+                    // as a failure below.
+                    System.Collections.Generic.IDictionary<string, object> wfInArgs = new System.Collections.Generic.Dictionary<string, object>();
+                    {
+                        if (Source != null)
+                            wfInArgs.Add("Source", Source);
+
+                        if (UBIKObject != null)
+                            wfInArgs.Add("UBIKObject", UBIKObject);
+
+                        if (workflowConfig.UserParameters != null)
+                        {
+                            foreach (string argName in workflowConfig.UserParameters.Keys)
+                            {
+                                object obj = null;
+                                if (workflowConfig.UserParameters.TryGetValue(argName, out obj))
+                                {
+                                    // Null values are left out, so the workflow sees the argument as
+                                    // absent.
+                                    if (obj != null)
+                                        wfInArgs.Add(argName, obj);
+                                }
+                            }
+                        }
+
+                        if (workflowConfig.NameRule != null)
+                            wfInArgs.Add("NameRule", workflowConfig.NameRule);
+                    }
+
                     // A workflow with blank XAML is not invoked and reports ART_NONE.
                     if (workflowConfig.Workflow != null && !string.IsNullOrWhiteSpace(workflowConfig.Workflow.XAML))
                     {
@@ -185,6 +185,8 @@ namespace UBIK.UIBase
 
                 ContextMenuStrip menu = new ContextMenuStrip();
                 menu.Items.AddRange(menuItems.ToArray());
+                // Released once closed; posted, so that a clicked item still runs first.
+                menu.Closed += delegate { menu.BeginInvoke(new MethodInvoker(menu.Dispose)); };
                 // Shown at the current mouse position, converted to the control's client
                 // coordinates.
                 menu.Show(m_control as Control, (m_control as Control).PointToClient(Control.MousePosition));

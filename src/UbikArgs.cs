@@ -27,7 +27,9 @@ namespace UBIK.UIBase
     {
         public MouseActionEventArgs(MouseButtons button, Int32 clicks, Int32 x, Int32 y, Int32 delta)
             : base(button, clicks, x, y, delta)
-        { }
+        {
+            this.Button = button;
+        }
 
         public MouseButtons Button { get; internal set; }
 

@@ -39,6 +39,7 @@ namespace UBIK.UIBase.Tests
         {
             Configure(target, Config("copy"));
             TestControl control = new TestControl();
+            Assert.Equal(MouseButtons.Right, new MouseActionEventArgs(MouseButtons.Right, 1, 0, 0, 0).Button);
             UIActionManager.Instance.Initialize(env);
             UIActionManager.Instance.RegisterControl(control);
             try

@@ -34,14 +34,14 @@ namespace UBIK.UIBase.Tests
             try { throw new InvalidOperationException("outer", new ArgumentException("inner")); }
             catch (Exception caught) { ex = caught; }
             Form shown = null;
-            string details = null;
-            TestSupport.ClickButtonOfNextDialog(form => { shown = form; details = form.Controls.OfType<TextBox>().Single().Text; });
+            string details = null, message = null;
+            TestSupport.ClickButtonOfNextDialog(form => { shown = form; details = form.Controls.OfType<TextBox>().Single().Text; message = form.Controls.OfType<Label>().Single().Text; });
 
             Assert.Equal(DialogResult.OK, ExceptionBox.Show(ex));
             Assert.Equal(ex.ToString(), details);
             Assert.Contains("inner", details);
             Assert.Equal(strings.Error, shown.Text);
-            Assert.Contains(shown.Controls.OfType<Label>(), l => l.Text == "outer");
+            Assert.Equal("outer", message);
         }
 
         [Fact]
