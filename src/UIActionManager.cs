@@ -209,9 +209,9 @@ namespace UBIK.UIBase
                 UBIKEnvironment environment = GetEnvironment(new BaseClass[] { dragDropObject, targetObject });
                 if (environment != null)
                 {
-                    UIParameter p2 = new UIParameter { Key = dragOnly ? UBIK.Controls.ParameterKey.PK_SOURCE : UBIK.Controls.ParameterKey.PK_DRAGDROPSOURCE, Parameter = dragDropObject };
-                    UIParameter p1 = new UIParameter { Key = UBIK.Controls.ParameterKey.PK_DRAGDROPTARGET, Parameter = targetObject };
-                    UBIKClassList<UIActionConfiguration> result = UIActionConfiguration.UIActionConfigurations(environment, UBIK.Controls.UIActionKey.AK_DRAGDROP, new UIParameter[] { p2, p1 });
+                    UIParameter dragDropSource = new UIParameter { Key = dragOnly ? UBIK.Controls.ParameterKey.PK_SOURCE : UBIK.Controls.ParameterKey.PK_DRAGDROPSOURCE, Parameter = dragDropObject };
+                    UIParameter dragDropTarget = new UIParameter { Key = UBIK.Controls.ParameterKey.PK_DRAGDROPTARGET, Parameter = targetObject };
+                    UBIKClassList<UIActionConfiguration> result = UIActionConfiguration.UIActionConfigurations(environment, UBIK.Controls.UIActionKey.AK_DRAGDROP, new UIParameter[] { dragDropSource, dragDropTarget });
                     return result.ToArray();
                 }
             }
