@@ -21,7 +21,7 @@ namespace UBIK.UIBase
 
         private string GetOLEDropString()
         {
-            return "_UBIKObject;" + UBIKObject.GetType().ToString() + ";" + UBIKObject.ID + ";" + UBIKControl.ControlName;
+            return UIConstants.UBIKOBJECTSIGN + ";" + UBIKObject.GetType().ToString() + ";" + UBIKObject.ID + ";" + UBIKControl.ControlName;
         }
     }
 }

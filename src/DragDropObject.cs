@@ -37,9 +37,9 @@ namespace UBIK.UIBase
         {
             // When no BaseClass is carried, only the marker and a fixed placeholder are returned.
             if (UBIKObject != null)
-                return "_UBIKObject;" + UBIKObject.GetType().ToString() + ";" + UBIKObject.UID.ToString() + ";" + UBIKControl.ControlName;
+                return UIConstants.UBIKOBJECTSIGN + ";" + UBIKObject.GetType().ToString() + ";" + UBIKObject.UID.ToString() + ";" + UBIKControl.ControlName;
             else
-                return "_UBIKObject;[N/A]";
+                return UIConstants.UBIKOBJECTSIGN + ";" + UIConstants.NOTAPPLICABLESTRING;
         }
     }
 }

@@ -30,7 +30,7 @@ namespace UBIK.UIBase
             string[] dataelements = datastring.Split(';');
             if (dataelements.Length == 4)
             {
-                if (dataelements[0] == "_UBIKObject")
+                if (dataelements[0] == UIConstants.UBIKOBJECTSIGN)
                 {
                     m_Type = dataelements[1];
                     m_uid = new Guid(dataelements[2]);
@@ -93,9 +93,9 @@ namespace UBIK.UIBase
         public static string GetOLEDropString(Kernel.BaseClass UBIKObject)
         {
             if (UBIKObject != null)
-                return "_UBIKObject;" + UBIKObject.GetType().ToString() + ";" + UBIKObject.ID.ToString() + ";";
+                return UIConstants.UBIKOBJECTSIGN + ";" + UBIKObject.GetType().ToString() + ";" + UBIKObject.ID.ToString() + ";";
             else
-                return "_UBIKObject;null;";
+                return UIConstants.UBIKOBJECTSIGN + ";null;";
         }
 
         public static Kernel.BaseClass LoadObjectFromOLEDropString(Kernel.UBIKEnvironment environment, string dropstring)

@@ -572,7 +572,7 @@ namespace UBIK.UIBase
 
         private static string GetReportStartArguments(Document.ReportDocument doc)
         {
-            return "/UBIKCONNECT:" + PackConnectString(doc.Environment.DataFactory.DataProvider.ConnectString) + " /UBIKOBJECT:" + doc.ID.ToString();
+            return UIConstants.REPORTCONNECTSTRINGSIGN + PackConnectString(doc.Environment.DataFactory.DataProvider.ConnectString) + " " + UIConstants.REPORTCONTEXTOBJECTSIGN + doc.ID.ToString();
         }
 
         public static string CleanString(string strIn, string remove)
